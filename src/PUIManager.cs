@@ -180,7 +180,7 @@ public class PUIManager : MonoBehaviour
 
     public void OnBackBtn()
     {
-        SceneManager.LoadScene("Gameplay");
+        SceneManager.LoadScene("tuse");
     }
 
     public void RestartBtn()

@@ -1,0 +1,13 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class Game_Controller : MonoBehaviour
+{
+	public Text coinsText;
+
+	public void UpdateCoinsText()
+	{
+		coinsText.text = PlayerPrefs.GetInt("COINS").ToString();
+	}
+}
