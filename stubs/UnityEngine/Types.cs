@@ -133,9 +133,9 @@ namespace UnityEngine.SceneManagement
         internal static bool LoadPending()
         {
             if (pending == null) return false;
+            foreach (var go in Engine.objects.FindAll(o => o.transform.parent == null && !o.kept)) Engine.Kill(go);
             active = new Scene(pending);
             pending = null;
-            foreach (var go in Engine.objects.FindAll(o => o.transform.parent == null && !o.kept)) Engine.Kill(go);
             sceneLoaded?.Invoke(active);
             return true;
         }
