@@ -307,6 +307,11 @@ public class Service : MonoBehaviour
 			gameID = 99;
 
 		}
+		else if (gameID == 6 && rewardID == 1)
+		{
+			// ReviveBtn has hidden the revive screen: a video not watched ends the game, as Skip does.
+			PGameManager.Instance.GameOver();
+		}
 	}
 
 	#endregion

@@ -58,7 +58,7 @@ public class PaintingGameTests : SceneTest
     }
 
     [Fact]
-    public void ReviveCountsDownToGameOverUnlessWatchedOrSkipped()
+    public void ReviveCountsDownToGameOverUnlessTheVideoIsWatched()
     {
         Host.Open("tuse");
         Host.Run("PUIManager PlayBtn");
@@ -85,6 +85,12 @@ public class PaintingGameTests : SceneTest
         Host.Run("PUIManager SkipBtn");
         Assert.Equal(PGameState.GameOver, State);
         Assert.False(Shown("reviveUI"));
+
+        AndroidActivity.Answers["show_Inter_Video_Ad"] = ("GetVideoCallback", "false");
+        Host.Run("PGameManager PGameState Revive");
+        Host.Run("wait 0.5");
+        Host.Run("PUIManager ReviveBtn");
+        Assert.Equal(PGameState.GameOver, State);
     }
 
     [Fact]
