@@ -197,8 +197,7 @@ public class Service : MonoBehaviour
 
 	public void GetValueOfVideoCallback(string str)
 	{
-		int result = int.Parse(str);
-		GlobalValue.VideoAppear = result;
+		GlobalValue.VideoAppear = int.Parse(str);
 	}
 	
 	/// <summary>
@@ -220,7 +219,7 @@ public class Service : MonoBehaviour
 	{
 		
 
-		bool result = bool.Parse((str));
+		bool result = bool.Parse(str);
 		if (result)
 		{
 			if (gameID == 0)
@@ -327,8 +326,7 @@ public class Service : MonoBehaviour
 
 	public void GetValueOfCommentCallback(string str)
 	{
-		int result = int.Parse(str);
-		GlobalValue.CommentAppear = result;
+		GlobalValue.CommentAppear = int.Parse(str);
 	}
 
 	public static int order_num2 = 99;
@@ -387,8 +385,7 @@ public class Service : MonoBehaviour
 
 	public void GetValueOfHutuiCallback(string str)
 	{
-		int result = int.Parse(str);
-		GlobalValue.HutuiAppear = result;
+		GlobalValue.HutuiAppear = int.Parse(str);
 	}
 
 	public void CallHutui()
@@ -461,8 +458,7 @@ public class Service : MonoBehaviour
 
 	public void GetPercentCallback(string str)
 	{
-		int result = int.Parse(str);
-		GlobalValue.GetNoTest_BL = result;
+		GlobalValue.GetNoTest_BL = int.Parse(str);
 	}
 
 	public void CallBudan()
@@ -492,8 +488,7 @@ public class Service : MonoBehaviour
 
 	public void GetShowAdsLevel(string str)
 	{
-		int level = int.Parse(str);
-		GlobalValue.GetShowAdsLevel = level;
+		GlobalValue.GetShowAdsLevel = int.Parse(str);
 	}
 
 	public void CallShowAds()
