@@ -60,19 +60,19 @@ public class PUIManager : MonoBehaviour
     /// <summary>
     /// Ads start at once, while the end panels wait 0.5 s before replacing the gameplay UI.
     /// </summary>
-    private void GameManager_GameStateChanged(PGameState obj)
+    private void GameManager_GameStateChanged(PGameState state)
     {
-        if (obj == PGameState.GameOver)
+        if (state == PGameState.GameOver)
         {
             CallShowAds();
             StartCoroutine(ShowGameOverUI(0.5f));
         }
-        else if (obj == PGameState.PassLevel)
+        else if (state == PGameState.PassLevel)
         {
             CallShowAds();
             StartCoroutine(ShowPassLevelUI(0.5f));
         }
-        else if (obj == PGameState.Playing)
+        else if (state == PGameState.Playing)
         {
             gameplayUI.SetActive(true);
             unPauseBtn.SetActive(false);
@@ -80,7 +80,7 @@ public class PUIManager : MonoBehaviour
             reviveUI.SetActive(false);
             RotatorObj.SetActive(false);
         }
-        else if (obj == PGameState.Revive)
+        else if (state == PGameState.Revive)
         {
             StartCoroutine(ShowReviveUI(0.5f));
         }

@@ -505,11 +505,11 @@ public class Service : MonoBehaviour
 		jo.Call("checkSendFlag_Again");
 	}
 
-	public void CallShowToast(string str0)
+	public void CallShowToast(string message)
 	{
 		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		jo.Call("showToast", str0);
+		jo.Call("showToast", message);
 	}
 
 	public void GameExit()
